@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Torvoza.Eip;
+using Torvoza.Eip.BusinessControl;
 
 
 namespace SolmeVo
