@@ -952,8 +952,22 @@ namespace SolmeVo
                 Process p = new Process();
                 p.StartInfo.FileName = fileName;
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
+                HandToDesktop(p.StartInfo);
                 p.Start();
             }
+        }
+
+        /// <summary>
+        /// Mono cannot shell-execute a document: on Unix the file is handed to xdg-open.
+        /// </summary>
+        protected static void HandToDesktop(ProcessStartInfo startInfo)
+        {
+            if (Environment.OSVersion.Platform != PlatformID.Unix)
+                return;
+
+            startInfo.Arguments = "\"" + startInfo.FileName + "\"";
+            startInfo.FileName = "xdg-open";
+            startInfo.UseShellExecute = false;
         }
 
         private void WriteGroupDetailRow(TextWriter tw, int GroupRowHandle, int LevelCount, ref int RowIndex)

@@ -387,6 +387,7 @@ namespace SolmeVo
 					System.Diagnostics.Process process = new System.Diagnostics.Process();
 					process.StartInfo.FileName = fileName2;
 					process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
+					HandToDesktop(process.StartInfo);
 					process.Start();
 				}
 				catch (Exception ex)
