@@ -478,8 +478,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             var values = new Hashtable();
             if (!IsGroupRow(rowHandle))
                 return values;
-            GroupRow group = groups[-rowHandle - 1];
-            List<DataRow> rows = dataRows.GetRange(group.Start, group.End - group.Start);
+            List<DataRow> rows = GroupDataRows(rowHandle);
             foreach (GridGroupSummaryItem item in GroupSummary)
                 values[item] = Summarize(item.SummaryType, item.FieldName, rows);
             return values;
@@ -491,7 +490,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             GridGroupSummaryItem item = GroupSummary.FirstOrDefault(i => i.ShowInGroupColumnFooter == column);
             if (item == null || !IsGroupRow(rowHandle))
                 return new DictionaryEntry();
-            return new DictionaryEntry(item, GetGroupSummaryValues(rowHandle)[item]);
+            return new DictionaryEntry(item, Summarize(item.SummaryType, item.FieldName, GroupDataRows(rowHandle)));
+        }
+
+        private List<DataRow> GroupDataRows(int groupRowHandle)
+        {
+            GroupRow group = groups[-groupRowHandle - 1];
+            return dataRows.GetRange(group.Start, group.End - group.Start);
         }
 
         internal object Summarize(SummaryItemType type, string fieldName, List<DataRow> rows)
