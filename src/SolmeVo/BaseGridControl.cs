@@ -467,7 +467,7 @@ namespace SolmeVo
             {
                 foreach (GridBand gbc in gb.Children)
                 {
-                    count += GetBandVisibleColumnCount(gbc, count);
+                    count += GetBandVisibleColumnCount(gbc, 0);
                 }
                 return count;
             }

@@ -43,6 +43,14 @@ namespace SolmeVo.Tests
                 Assert.Equal(new object[] { 2, 0, 0, 6 }, Layout(info["S3"]));
                 Assert.Equal(new object[] { 1, 0, 1, 1 }, Layout(info["货号"]));
                 Assert.Equal(new object[] { 1, 0, 1, 7 }, Layout(info["单价"]));
+
+                var regions = new DataTable();
+                foreach (string name in new[] { "门店", "华东$江苏$南京$销量", "华东$浙江$杭州$销量", "华东$浙江$宁波$销量", "合计" })
+                    regions.Columns.Add(name, typeof(int));
+                grid.DataSource = regions;
+                var bands = grid.GetBandInfo().Rows.Cast<DataRow>().ToLookup(r => (string)r["Caption"]);
+                Assert.Equal(2, bands["华东"].Single()["ColumnSpan"]);
+                Assert.Equal(5, bands["合计"].Single()["ColumnIndex"]);
             }
         }
 
