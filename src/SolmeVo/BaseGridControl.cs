@@ -328,7 +328,7 @@ namespace SolmeVo
                 else if (maxBandLevel <= 1)
                     rowSpan = 1;
                 else
-                    rowSpan = maxBandLevel - 1;
+                    rowSpan = maxBandLevel;
 
                 foreach (BandedGridColumn gc in gb.Columns)
                 {

@@ -51,6 +51,7 @@ namespace SolmeVo.Tests
                 var bands = grid.GetBandInfo().Rows.Cast<DataRow>().ToLookup(r => (string)r["Caption"]);
                 Assert.Equal(2, bands["华东"].Single()["ColumnSpan"]);
                 Assert.Equal(5, bands["合计"].Single()["ColumnIndex"]);
+                Assert.Equal(3, bands["门店"].Single()["RowSpan"]);
             }
         }
 
