@@ -601,6 +601,9 @@ namespace SolmeVo
         /// </summary>
         public virtual void ResetSummaryItem()
         {
+            for (int i = GridView.GroupSummary.Count - 1; i >= 0; i--)
+                if (GridView.GroupSummary[i].ShowInGroupColumnFooter != null) GridView.GroupSummary.RemoveAt(i);
+
             if (BeforeResetSummaryItem != null)
                 BeforeResetSummaryItem(this, EventArgs.Empty);
 
@@ -799,7 +802,7 @@ namespace SolmeVo
 
                 tw.WriteLine("</Styles>");
 
-                tw.WriteLine(@"<Worksheet ss:Name=""{0}"">", XlsSheetName);
+                tw.WriteLine(@"<Worksheet ss:Name=""{0}"">", EncodeXml(XlsSheetName));
                 tw.WriteLine(@"<Table>");
 
                 XlsWriteColumnProps(tw, v);
@@ -808,7 +811,7 @@ namespace SolmeVo
                 int rowIndex = 1;
                 tw.WriteLine(@"<Row ss:AutoFitHeight=""1"">");
                 tw.WriteLine(@"<Cell ss:StyleID=""Title"" ss:MergeAcross=""{0}"">", nTotalCols - 1);
-                tw.WriteLine(@"<Data ss:Type=""String"">{0}</Data>", XlsExportTitle);
+                tw.WriteLine(@"<Data ss:Type=""String"">{0}</Data>", EncodeXml(XlsExportTitle));
                 tw.WriteLine("</Cell>");
                 tw.WriteLine("</Row>");
                 rowIndex++;

@@ -88,6 +88,7 @@ namespace SolmeVo.Tests
                 grid.DataSource = Fixtures.Sales();
                 Assert.Equal(SummaryItemType.None, grid.GridView.Columns["数量$S1"].SummaryItem.SummaryType);
                 Assert.Equal("299", grid.GridView.Columns["单价"].SummaryText);
+                Assert.Equal(new[] { "单价" }, grid.GridView.GroupSummary.Select(i => i.FieldName));
             }
         }
 
@@ -134,13 +135,22 @@ namespace SolmeVo.Tests
                 Assert.Equal(SplitPanelVisibility.Panel2, split.PanelVisibility);
                 Fixtures.Raise(split, "OnDoubleClick", EventArgs.Empty);
                 Assert.Equal(SplitPanelVisibility.Both, split.PanelVisibility);
+
+                var regions = new DataTable();
+                regions.Columns.Add("门店");
+                regions.Columns.Add("华东$江苏$销量", typeof(int));
+                grid.DataSource = regions;
+                show.SetItemChecked(1, false);
+                Assert.False(view.Columns["华东$江苏$销量"].OwnerBand.ParentBand.Visible);
+                show.SetItemChecked(1, true);
+                Assert.Contains(view.Columns["华东$江苏$销量"], view.VisibleColumns);
             }
         }
 
         [Fact]
         public void ExportWritesTitleHeaderBandsRowsAndTotals()
         {
-            var grid = new BaseGridControl { XlsExportTitle = "销售报表" };
+            var grid = new BaseGridControl { XlsExportTitle = "销售 & 退货报表", XlsSheetName = "华东&华南" };
             grid.XlsHeader.Add("期间: 2026-12");
             using (Fixtures.Show(grid))
             {
@@ -149,7 +159,7 @@ namespace SolmeVo.Tests
                 grid.ExportToXls(file, false);
                 var rows = Fixtures.Rows(file);
 
-                Assert.Equal(new[] { "销售报表" }, Fixtures.Texts(rows[0]));
+                Assert.Equal(new[] { "销售 & 退货报表" }, Fixtures.Texts(rows[0]));
                 Assert.Equal(new[] { "期间: 2026-12" }, Fixtures.Texts(rows[1]));
                 Assert.Equal(new[] { "货号", "货品名称", "__SizeClass__", "数量", "单价", "金额" }, Fixtures.Texts(rows[2]));
                 Assert.Equal("2", (string)rows[2].Elements(Fixtures.Ss + "Cell").ElementAt(3).Attribute(Fixtures.Ss + "MergeAcross"));

@@ -208,7 +208,7 @@ namespace SolmeVo
             if (p == null || p == GridView.Bands[0]) return;
             foreach (GridBand b in p.Children)
             {
-                if (b.Visible) return;
+                if (b.Visible && !visible) return;
             }
             SetBandVisible(p, visible);
         }
