@@ -999,8 +999,7 @@ namespace SolmeVo
                 int nRows = v.GetChildRowCount(GroupRowHandle);
                 for (int j = 0; j < nRows; j++)
                 {
-                    int ch = v.GetChildRowHandle(GroupRowHandle, j);
-                    int rowHandle = ch;
+                    int rowHandle = v.GetChildRowHandle(GroupRowHandle, j);
                     // no more data
                     if (!v.IsValidRowHandle(rowHandle))
                         break;

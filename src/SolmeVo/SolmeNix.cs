@@ -72,7 +72,7 @@ namespace SolmeVo
 			get { return base.DataSource; }
 			set
 			{
-				((GridView)GridView).OptionsBehavior.AllowIncrementalSearch = true;
+				GridView.OptionsBehavior.AllowIncrementalSearch = true;
 
 				adjustSizeField = 0;
 
@@ -127,17 +127,17 @@ namespace SolmeVo
 					{
 						//为了让GridView不自动适应列宽，这里先清空一下DataSource，计算后再赋值。
 						base.DataSource = value.Clone();
-						((GridView)GridView).BestFitColumns();
+						GridView.BestFitColumns();
 						base.DataSource = value;
 					}
 					else
 					{
 						base.DataSource = value;
-						((GridView)GridView).BestFitColumns();
+						GridView.BestFitColumns();
 					}
 
 					//还原尺码字段的MinWidth
-					foreach (BandedGridColumn c in ((BandedGridView)GridView).Columns)
+					foreach (BandedGridColumn c in GridView.Columns)
 					{
 						if (IsSizeField(c.FieldName)) c.MinWidth = SizeMinWidth;
 					}
@@ -160,7 +160,6 @@ namespace SolmeVo
 
 					if (value != null)
 					{
-						int firstFocusedRowHandle = GridView.GetNextVisibleRow(-1);//第一个非FooterRow, 非GroupRow
 						var eventArg = new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs(-1, 0);
 						GridView_FocusedRowChanged(GridView, eventArg);
 					}
@@ -215,7 +214,7 @@ namespace SolmeVo
 		protected override void Initialize()
 		{
 			base.Initialize();
-			((GridView)GridView).FocusedRowChanged += this.GridView_FocusedRowChanged;
+			GridView.FocusedRowChanged += this.GridView_FocusedRowChanged;
 			this.BeforeResetSummaryItem += this.SolmeNix_BeforeResetSummaryItem;
 		}
 
@@ -226,16 +225,16 @@ namespace SolmeVo
 		/// <param name="e"></param>
 		private void GridView_FocusedRowChanged(Object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e)
 		{
-			if (!((GridView)GridView).IsValidRowHandle(e.FocusedRowHandle)) return;
+			if (!GridView.IsValidRowHandle(e.FocusedRowHandle)) return;
 			GridColumn SizeClassGridColumn = GridView.Columns[SizeClassFieldName];
 			if (SizeClassGridColumn == null || GridView.DataRowCount <= 0) return;
 			//只有存在尺码列的情况下才调整Caption
 			if (!this.ExistsSizeField) return;
 
 			int RowHandle = e.FocusedRowHandle;
-			if (((GridView)GridView).IsGroupRow(e.FocusedRowHandle))  //判断是否分组行
+			if (GridView.IsGroupRow(e.FocusedRowHandle))  //判断是否分组行
 			{
-				RowHandle = ((GridView)GridView).GetChildRowHandle(e.FocusedRowHandle, 0);
+				RowHandle = GridView.GetChildRowHandle(e.FocusedRowHandle, 0);
 			}
 			Object sizeClass = GridView.GetRowCellValue(RowHandle, SizeClassGridColumn); //获取尺码系列
 			//给尺码列重新命名
@@ -245,7 +244,7 @@ namespace SolmeVo
 
 		private void SolmeNix_BeforeResetSummaryItem(object sender, EventArgs e)
 		{
-			((GridView)GridView).GroupSummary.Clear();	//移除默认汇总项
+			GridView.GroupSummary.Clear();	//移除默认汇总项
 			//显示GROUP的记录数
 			GridGroupSummaryItem.SummaryType = SummaryItemType.Count;
 			switch (this.Local)
@@ -268,7 +267,7 @@ namespace SolmeVo
 		/// </summary>
 		private void InitDefaultExcludedSummaryColumns()
 		{
-			foreach (BandedGridColumn c in ((BandedGridView)GridView).Columns)
+			foreach (BandedGridColumn c in GridView.Columns)
 			{
 				if (ExcludedSummaryColumns.Contains(c.FieldName)) continue;
 
@@ -300,7 +299,7 @@ namespace SolmeVo
 		/// </summary>
 		public void BestFitColumnsExcludeSize()
 		{
-			foreach (BandedGridColumn c in ((BandedGridView)GridView).Columns)
+			foreach (BandedGridColumn c in GridView.Columns)
 			{
 				if (!c.Visible) continue;
 
@@ -317,7 +316,7 @@ namespace SolmeVo
 		/// <param name="andCells"></param>
 		protected override void BestFitColumns(Graphics g, bool andCells)
 		{
-			foreach (BandedGridColumn c in ((BandedGridView)GridView).Columns)
+			foreach (BandedGridColumn c in GridView.Columns)
 			{
 				if (andCells)
 					c.BestFit();
@@ -430,8 +429,6 @@ namespace SolmeVo
 				referColumnIndex = t.Columns.IndexOf(referFieldName);
 			}
 			int imageColumnIndex = t.Columns.IndexOf(imageFieldName);
-			NPOI.SS.UserModel.IRow ExcelRowHeading = null;
-			ExcelRowHeading = Sheet.GetRow(0); //这里是为标题行做准备参照
 			int columnIndex = 0;
 			//按显示的列标题确定参考列和图片列在Excel中的位置
 			foreach (GridColumn c in gridView.VisibleColumns)
@@ -447,11 +444,11 @@ namespace SolmeVo
 			for (int rowIndex2 = ExcelFreezeRows; rowIndex2 <= lastRowNum; rowIndex2++)
 			{
 				byte[] imageBytes = null;
-				ExcelRowHeading = Sheet.GetRow(rowIndex2);
+				NPOI.SS.UserModel.IRow excelRow = Sheet.GetRow(rowIndex2);
 				if (referColumn != null)
 				{
 					//参考列为空的行(如分组行)不查找图片,直接跳过.
-					NPOI.SS.UserModel.ICell referFieldNameCell = ExcelRowHeading.GetCell(referColumnIndex);
+					NPOI.SS.UserModel.ICell referFieldNameCell = excelRow.GetCell(referColumnIndex);
 					if (referFieldNameCell != null)
 					{
 						string referFieldNameValue = referFieldNameCell.StringCellValue.Trim();
@@ -474,10 +471,10 @@ namespace SolmeVo
 				int pictureIdx = WorkBook.AddPicture(imageBytes, NPOI.SS.UserModel.PictureType.JPEG);
 				if (patriarch == null)
 					patriarch = Sheet.CreateDrawingPatriarch() as NPOI.HSSF.UserModel.HSSFPatriarch;
-				ExcelRowHeading.Height = 600;
+				excelRow.Height = 600;
 				//创建图像影响范围.如果图片只需要1个单元格,dx1=0,dy1=0,dx2=1023,dy2=255.
 				NPOI.HSSF.UserModel.HSSFClientAnchor anchor = new NPOI.HSSF.UserModel.HSSFClientAnchor(0, 0, 1023, 255, imageColumnIndex, rowIndex2, imageColumnIndex, rowIndex2);
-				NPOI.HSSF.UserModel.HSSFPicture pict = patriarch.CreatePicture(anchor, pictureIdx) as NPOI.HSSF.UserModel.HSSFPicture;
+				patriarch.CreatePicture(anchor, pictureIdx);
 			}
 			using (Stream FileStreamExcel = new FileStream(fileName, FileMode.Open, FileAccess.Write))
 			{
@@ -692,7 +689,7 @@ namespace SolmeVo
 				foreach (String sizeClass in HSizeTable.Keys)
 				{
 					tw.WriteLine("<Row ss:AutoFitHeight=\"1\">");
-					int colIdx = (1);
+					int colIdx = 1;
 					foreach (BandedGridColumn column in view.VisibleColumns)
 					{
 						String sytle = "Band";
@@ -773,7 +770,7 @@ namespace SolmeVo
 		private void ResetSizeCaption(String sizeClass)
 		{
 			if (SizeTable == null) return;
-			foreach (BandedGridColumn c in ((BandedGridView)GridView).Columns)
+			foreach (BandedGridColumn c in GridView.Columns)
 			{
 				String fieldName = c.FieldName;
 				if (IsSizeField(fieldName))
