@@ -1093,11 +1093,11 @@ namespace SolmeVo
 
         private void gridControl1_DataSourceChanged(object sender, EventArgs e)
         {
-            foreach (GridColumn _Column in this.advBandedGridView1.Columns)
+            foreach (GridColumn column in this.advBandedGridView1.Columns)
                 {
-                    if (_Column.ColumnType.Equals(typeof(string)))
+                    if (column.ColumnType.Equals(typeof(string)))
                     {
-                        _Column.FilterMode = DevExpress.XtraGrid.ColumnFilterMode.DisplayText;
+                        column.FilterMode = DevExpress.XtraGrid.ColumnFilterMode.DisplayText;
                     }
                 }
             

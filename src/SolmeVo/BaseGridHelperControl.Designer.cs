@@ -95,7 +95,7 @@ namespace SolmeVo
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.xtraTabControl1);
-            this.Name = "TSGridHelperControl";
+            this.Name = "BaseGridHelperControl";
             this.Size = new System.Drawing.Size(163, 247);
             ((System.ComponentModel.ISupportInitialize)(this.xtraTabControl1)).EndInit();
             this.xtraTabControl1.ResumeLayout(false);

@@ -228,30 +228,30 @@ namespace SolmeVo
         {
             if (this.solmeNix1.GridView.GetFocusedDataRow() == null) return;
 
-            string sGhid = "";
-            string sspmc = "";
+            string goodsId = "";
+            string goodsName = "";
 
             for (int i = 0; i < this.solmeNix1.GridView.Columns.Count; i++)
             {
-                string ss = this.solmeNix1.GridView.Columns[i].FieldName;
-                if (ss.Contains("货品名称"))
+                string fieldName = this.solmeNix1.GridView.Columns[i].FieldName;
+                if (fieldName.Contains("货品名称"))
                 {
-                    sspmc = this.solmeNix1.GridView.GetFocusedDataRow()[i].ToString();
+                    goodsName = this.solmeNix1.GridView.GetFocusedDataRow()[i].ToString();
                 }
 
-                if (ss.Contains("货号"))
+                if (fieldName.Contains("货号"))
                 {
-                    sGhid = this.solmeNix1.GridView.GetFocusedDataRow()[i].ToString();
-                    if (sspmc != "")
+                    goodsId = this.solmeNix1.GridView.GetFocusedDataRow()[i].ToString();
+                    if (goodsName != "")
                     {
-                        BusinessControlComm.ShowPicture(isRefresh, sGhid, sspmc);
+                        BusinessControlComm.ShowPicture(isRefresh, goodsId, goodsName);
                     }
                 }
 
             }
-            if (sGhid != "")
+            if (goodsId != "")
             {
-                BusinessControlComm.ShowPicture(isRefresh, sGhid, sspmc);
+                BusinessControlComm.ShowPicture(isRefresh, goodsId, goodsName);
             }
         }
     }

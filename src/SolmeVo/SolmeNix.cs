@@ -111,10 +111,10 @@ namespace SolmeVo
 								}
 								else
 								{
-									DataRow[] a = this.SizeTable.Select(string.Format("SizeClass='{0}'", sizeClass.Replace("'", "''")));
-									for (int i = a.Length - 1; i >= 0; i--)
+									DataRow[] rows = this.SizeTable.Select(string.Format("SizeClass='{0}'", sizeClass.Replace("'", "''")));
+									for (int i = rows.Length - 1; i >= 0; i--)
 									{
-										a[i].Delete();
+										rows[i].Delete();
 									}
 								}
 							}
@@ -441,10 +441,10 @@ namespace SolmeVo
 			int currentExportingDataRowIndex = -1;
 			int lastRowNum = Sheet.LastRowNum;
 			NPOI.HSSF.UserModel.HSSFPatriarch patriarch = null;
-			for (int rowIndex2 = ExcelFreezeRows; rowIndex2 <= lastRowNum; rowIndex2++)
+			for (int rowIndex = ExcelFreezeRows; rowIndex <= lastRowNum; rowIndex++)
 			{
 				byte[] imageBytes = null;
-				NPOI.SS.UserModel.IRow excelRow = Sheet.GetRow(rowIndex2);
+				NPOI.SS.UserModel.IRow excelRow = Sheet.GetRow(rowIndex);
 				if (referColumn != null)
 				{
 					//参考列为空的行(如分组行)不查找图片,直接跳过.
@@ -473,7 +473,7 @@ namespace SolmeVo
 					patriarch = Sheet.CreateDrawingPatriarch() as NPOI.HSSF.UserModel.HSSFPatriarch;
 				excelRow.Height = 600;
 				//创建图像影响范围.如果图片只需要1个单元格,dx1=0,dy1=0,dx2=1023,dy2=255.
-				NPOI.HSSF.UserModel.HSSFClientAnchor anchor = new NPOI.HSSF.UserModel.HSSFClientAnchor(0, 0, 1023, 255, imageColumnIndex, rowIndex2, imageColumnIndex, rowIndex2);
+				NPOI.HSSF.UserModel.HSSFClientAnchor anchor = new NPOI.HSSF.UserModel.HSSFClientAnchor(0, 0, 1023, 255, imageColumnIndex, rowIndex, imageColumnIndex, rowIndex);
 				patriarch.CreatePicture(anchor, pictureIdx);
 			}
 			using (Stream FileStreamExcel = new FileStream(fileName, FileMode.Open, FileAccess.Write))
@@ -659,14 +659,14 @@ namespace SolmeVo
 				int columnIndex = 1;
 				foreach (DataRow r in dt.Rows)
 				{
-					int br = (int)r["BandLevel"];
-					if (br == currentBandLevel)
+					int bandLevel = (int)r["BandLevel"];
+					if (bandLevel == currentBandLevel)
 					{
 						r["ColumnIndex"] = columnIndex;
 						// 跨列
 						columnIndex += (int)r["ColumnSpan"] + 1;
 					}
-					else if (br < currentBandLevel)
+					else if (bandLevel < currentBandLevel)
 					{
 						//2012-4-11 对于合并行中，合并方式是由下往上合并，要继续合并添加ColumnIndex.
 						columnIndex = (int)r["ColumnIndex"];
@@ -692,10 +692,10 @@ namespace SolmeVo
 					int colIdx = 1;
 					foreach (BandedGridColumn column in view.VisibleColumns)
 					{
-						String sytle = "Band";
+						String style = "Band";
 						if (IsSizeField(column.FieldName))
 						{
-							tw.WriteLine("<Cell ss:Index=\"{0}\" ss:StyleID=\"{1}\">", colIdx, sytle);
+							tw.WriteLine("<Cell ss:Index=\"{0}\" ss:StyleID=\"{1}\">", colIdx, style);
 							var fieldName = GetSizeFieldName(column.FieldName);
 							if (HSizeTable[sizeClass].ContainsKey(fieldName))
 							{
@@ -711,7 +711,7 @@ namespace SolmeVo
 						{
 							if (isFirst)
 							{
-								tw.WriteLine("<Cell ss:Index=\"{0}\" ss:StyleID=\"{1}\" ss:MergeDown=\"{2}\">", colIdx, sytle, HSizeTable.Count - 1);
+								tw.WriteLine("<Cell ss:Index=\"{0}\" ss:StyleID=\"{1}\" ss:MergeDown=\"{2}\">", colIdx, style, HSizeTable.Count - 1);
 								tw.WriteLine("<Data ss:Type=\"String\">{0}</Data>", column.Caption);
 								tw.WriteLine("</Cell>");
 							}
@@ -728,8 +728,8 @@ namespace SolmeVo
 				tw.WriteLine("<Row ss:AutoFitHeight=\"1\">");
 				foreach (BandedGridColumn column in view.VisibleColumns)
 				{
-					String sytle = "Band";
-					tw.WriteLine("<Cell ss:StyleID=\"{0}\">", sytle);
+					String style = "Band";
+					tw.WriteLine("<Cell ss:StyleID=\"{0}\">", style);
 					tw.WriteLine("<Data ss:Type=\"String\">{0}</Data>", column.Caption);
 					tw.WriteLine("</Cell>");
 				}
@@ -775,11 +775,11 @@ namespace SolmeVo
 				String fieldName = c.FieldName;
 				if (IsSizeField(fieldName))
 				{
-					DataRow[] a = SizeTable.Select(String.Format("SizeClass='{0}' AND FieldName='{1}'", sizeClass.Replace("'", "''"), GetSizeFieldName(fieldName)));
-					if (a.Length == 0)
+					DataRow[] rows = SizeTable.Select(String.Format("SizeClass='{0}' AND FieldName='{1}'", sizeClass.Replace("'", "''"), GetSizeFieldName(fieldName)));
+					if (rows.Length == 0)
 						c.Caption = " ";
 					else
-						c.Caption = a[0]["Size"].ToString();
+						c.Caption = rows[0]["Size"].ToString();
 				}
 			}
 		}
@@ -792,19 +792,19 @@ namespace SolmeVo
 
 		public static bool IsSizeField(String fieldName)
 		{
-			int a = fieldName.ToLower().LastIndexOf("s");
-			if (a == -1) return false;
-			if (a >= fieldName.Length - 1) return false;
-			String tag = fieldName.Substring(a + 1);
+			int index = fieldName.ToLower().LastIndexOf("s");
+			if (index == -1) return false;
+			if (index >= fieldName.Length - 1) return false;
+			String tag = fieldName.Substring(index + 1);
 			return Regex.IsMatch(tag, @"^[0-9]+$");
 		}
 
 		public static String GetSizeFieldName(String fieldName)
 		{
-			int a = fieldName.ToLower().LastIndexOf("s");
-			if (a == -1) return fieldName;
-			if (a >= fieldName.Length - 1) return fieldName;
-			return fieldName.Substring(a);
+			int index = fieldName.ToLower().LastIndexOf("s");
+			if (index == -1) return fieldName;
+			if (index >= fieldName.Length - 1) return fieldName;
+			return fieldName.Substring(index);
 		}
 	}
 
