@@ -903,8 +903,7 @@ namespace SolmeVo
                     int nGroupRowCount = 0;
                     for (int rh = 1; rh <= v.RowCount * nGroups; )
                     {
-                        string caption = v.GetGroupRowDisplayText(rh * -1);
-                        if (caption.Contains("(") && caption.Contains(")"))
+                        if (v.IsGroupRow(rh * -1))
                         {
                             int groupRowHandle = -rh;
                             int levelCount = nGroups - 1;
@@ -1054,7 +1053,8 @@ namespace SolmeVo
                     // first column
                     string caption = this.GridView.GetGroupRowDisplayText(GroupRowHandle);
 
-                    caption = caption.Substring(0, caption.LastIndexOf("("));
+                    if (caption.Contains("("))
+                        caption = caption.Substring(0, caption.LastIndexOf("("));
                     tw.WriteLine(@"<Data ss:Type=""{0}"">{1}</Data>", "String", EncodeXml(caption));
                     tw.WriteLine("</Cell>");
                 }
@@ -1151,6 +1151,8 @@ namespace SolmeVo
             {
                 BestFitHeader(g, b);
             }
+
+            g.Dispose();
         }
 
         public virtual string EncodeXml(string src)

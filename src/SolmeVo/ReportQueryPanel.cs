@@ -245,6 +245,7 @@ namespace SolmeVo
                     if (goodsName != "")
                     {
                         BusinessControlComm.ShowPicture(isRefresh, goodsId, goodsName);
+                        return;
                     }
                 }
 

@@ -331,14 +331,14 @@ namespace SolmeVo
 		public override void ExportToXls()
 		{
 			String msg = "正在操作数据，请等待";
-			if (Local == "C")
+			if (Local == "C" || Local == "en")
 			{
 				msg = "Waiting for query...";
 			}
 			DevExpress.Utils.WaitDialogForm form = new DevExpress.Utils.WaitDialogForm("", msg);
 			try
 			{
-				if (Local == "C")
+				if (Local == "C" || Local == "en")
 				{
 					form.Caption = "Waiting for exporting...";
 				}
@@ -362,7 +362,7 @@ namespace SolmeVo
 		{
 			//2012-4-15 SequenceNo:仿照ExportToXls()的代码进行修改.
 			String msg = "正在操作数据，请等待";
-			if (Local == "C")
+			if (Local == "C" || Local == "en")
 			{
 				msg = "Waiting for query...";
 			}
@@ -371,7 +371,7 @@ namespace SolmeVo
 			{
 				try
 				{
-					if (Local == "C")
+					if (Local == "C" || Local == "en")
 					{
 						form.Caption = "Waiting for exporting...";
 					}
@@ -418,8 +418,9 @@ namespace SolmeVo
 			if (!t.Columns.Contains(imageFieldName)) return;
 			DataColumn dc = t.Columns[imageFieldName];
 			if (dc == null) return;
-			Stream FileStreamPicture = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite);
-			NPOI.SS.UserModel.IWorkbook WorkBook = NPOI.SS.UserModel.WorkbookFactory.Create(FileStreamPicture);
+			NPOI.SS.UserModel.IWorkbook WorkBook;
+			using (Stream FileStreamPicture = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite))
+				WorkBook = NPOI.SS.UserModel.WorkbookFactory.Create(FileStreamPicture);
 			NPOI.SS.UserModel.ISheet Sheet = WorkBook.GetSheetAt(0);
 			int referColumnIndex = 0;
 			DataColumn referColumn = null;
@@ -441,7 +442,7 @@ namespace SolmeVo
 			int currentExportingDataRowIndex = -1;
 			int lastRowNum = Sheet.LastRowNum;
 			NPOI.HSSF.UserModel.HSSFPatriarch patriarch = null;
-			for (int rowIndex = ExcelFreezeRows; rowIndex <= lastRowNum; rowIndex++)
+			for (int rowIndex = ExcelFreezeRows; rowIndex < lastRowNum; rowIndex++)
 			{
 				byte[] imageBytes = null;
 				NPOI.SS.UserModel.IRow excelRow = Sheet.GetRow(rowIndex);

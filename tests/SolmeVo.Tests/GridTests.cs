@@ -169,6 +169,12 @@ namespace SolmeVo.Tests
                 Assert.Equal(8, rows.Length);
                 Assert.Equal(new[] { "", "", "", "6", "8", "3", "487", "3173" }, Fixtures.Texts(rows[7]));
                 Assert.Equal("4", XmlValue(file, "SplitHorizontal"));
+
+                grid.GridView.Columns["__SizeClass__"].Group();
+                grid.ExportToXls(file, false);
+                rows = Fixtures.Rows(file);
+                Assert.Equal(new[] { "__SizeClass__: 服装", "", "6", "3", "1", "188", "1080" }, Fixtures.Texts(rows[6]));
+                Assert.Equal(new[] { "X1", "运动鞋", "", "5", "2", "299", "2093" }, Fixtures.Texts(rows[7]));
             }
         }
 

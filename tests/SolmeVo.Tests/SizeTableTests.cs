@@ -52,6 +52,13 @@ namespace SolmeVo.Tests
                 nix.GridView.Columns["__SizeClass__"].Group();
                 Assert.Equal("__SizeClass__: 鞋 (Record count = 1)", nix.GridView.GetGroupRowDisplayText(-2));
                 Assert.Equal(SummaryItemType.Sum, nix.GridView.Columns["单价"].SummaryItem.SummaryType);
+
+                string waiting = null;
+                nix.GridView.CustomColumnDisplayText += (sender, e) =>
+                    waiting = Application.OpenForms.OfType<DevExpress.Utils.WaitDialogForm>().Select(f => f.Text + " " + f.Caption).FirstOrDefault() ?? waiting;
+                nix.ExportToXls();
+                Fixtures.WaitOpened();
+                Assert.Equal("Waiting for query... Waiting for exporting...", waiting);
             }
         }
 
@@ -87,17 +94,20 @@ namespace SolmeVo.Tests
             using (Fixtures.Show(nix))
             {
                 nix.DataSource = sales;
-                nix.ExportToXlsByImage("图片", "货号");
-                string xls = Fixtures.WaitOpened();
-
-                using (var stream = File.OpenRead(xls))
+                foreach (string referField in new[] { "货号", "" })
                 {
-                    var sheet = new HSSFWorkbook(stream).GetSheetAt(0);
-                    Assert.Equal(new[] { "T1", "T2", "X1" }, Enumerable.Range(4, 3).Select(r => sheet.GetRow(r).GetCell(0).StringCellValue));
-                    Assert.Equal(299, sheet.GetRow(6).GetCell(5).NumericCellValue);
-                    var anchors = ((HSSFPatriarch)sheet.DrawingPatriarch).Children.OfType<HSSFPicture>().Select(p => (HSSFClientAnchor)p.Anchor);
-                    Assert.Equal(new[] { 4, 6 }, anchors.Select(a => a.Row1));
-                    Assert.All(anchors, a => Assert.Equal(7, a.Col1));
+                    nix.ExportToXlsByImage("图片", referField);
+                    string xls = Fixtures.WaitOpened();
+
+                    using (var stream = File.OpenRead(xls))
+                    {
+                        var sheet = new HSSFWorkbook(stream).GetSheetAt(0);
+                        Assert.Equal(new[] { "T1", "T2", "X1" }, Enumerable.Range(4, 3).Select(r => sheet.GetRow(r).GetCell(0).StringCellValue));
+                        Assert.Equal(299, sheet.GetRow(6).GetCell(5).NumericCellValue);
+                        var anchors = ((HSSFPatriarch)sheet.DrawingPatriarch).Children.OfType<HSSFPicture>().Select(p => (HSSFClientAnchor)p.Anchor);
+                        Assert.Equal(new[] { 4, 6 }, anchors.Select(a => a.Row1));
+                        Assert.All(anchors, a => Assert.Equal(7, a.Col1));
+                    }
                 }
             }
         }
